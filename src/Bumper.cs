@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Pushes sheep away from this object when they collide with it.
+/// </summary>
+public class Bumper : MonoBehaviour
+{
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        GameObject tmp = collision.gameObject;
+        if (tmp.tag == "Sheep")
+        {
+            // Gives this object's position as the point to run from.
+            tmp.GetComponent<Sheep>().RunFromPlane(this.transform.position);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+/// <summary>
+/// Shows required_sheep from the Win_Condition on this same object.
+/// </summary>
+public class NumberCount : MonoBehaviour
+{
+    public GameObject Win_Con;
+    public Text textbox;
+
+    void Start()
+    {
+        // Replaces any Text set in the inspector with this object's Text.
+        textbox = GetComponent<Text>() as Text;
+    } 
+
+    void Update()
+    {
+        Win_Condition script = gameObject.GetComponent<Win_Condition>();
+        textbox.text = string.Format("{0}", script.required_sheep);
+    }
+}
