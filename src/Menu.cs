@@ -10,7 +10,8 @@ public class Menu : MonoBehaviour {
 
     public void BacktoMenu()
     {
-        SceneManager.GetActiveScene();
+        string leaving = SceneManager.GetActiveScene().name;
+        GAMECOMMON.g_backToLevelSelect = leaving.StartsWith("Tutorial") || leaving.StartsWith("Level");
         SceneManager.LoadScene("Mainmenu");
     }
     public void PlayStoryboard()

@@ -2,7 +2,7 @@ using UnityEngine.UI;
 using UnityEngine;
 
 /// <summary>
-/// Shows required_sheep from the Win_Condition on this same object.
+/// Shows required_sheep from the Win_Condition on Win_Con.
 /// </summary>
 public class NumberCount : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class NumberCount : MonoBehaviour
 
     void Update()
     {
-        Win_Condition script = gameObject.GetComponent<Win_Condition>();
+        Win_Condition script = Win_Con.GetComponent<Win_Condition>();
         textbox.text = string.Format("{0}", script.required_sheep);
     }
 }

@@ -250,7 +250,7 @@ public class Sheep : MonoBehaviour
     IEnumerator BounceOffFence(Collision2D collision)
     {
         yield return new WaitForSeconds(1);
-        RunFromPlane(transform.position - collision.gameObject.transform.position);
+        RunFromPlane(collision.gameObject.transform.position);
     }
     IEnumerator decellerateSpeed()
     {

@@ -11,8 +11,7 @@ public class SprinklerDeathStick : MonoBehaviour {
     {
         if (collision.tag == "Sheep")
         {
-            // The name "LevelController 1" has a space, unlike the one spawnManager finds.
-            GameObject.Find("LevelController 1").GetComponent<LevelController>().RespawnSheepNum++;
+            GameObject.Find("LevelController1").GetComponent<LevelController>().RespawnSheepNum++;
             Destroy(collision.gameObject);
         }
     }

@@ -83,7 +83,8 @@ public class Timer : MonoBehaviour {
 
     public void GoToMenu()
     {
-        SceneManager.LoadScene("MainMenu");
+        GAMECOMMON.g_backToLevelSelect = true;
+        SceneManager.LoadScene("Mainmenu");
     }
 
     void DisplayCount(float count)
