@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from a fresh scene, a new save folder and no progress.</summary>
-public abstract class Fresh
+public abstract class Fresh : IDisposable
 {
     protected Fresh()
     {
@@ -17,6 +18,8 @@ public abstract class Fresh
         GAMECOMMON.g_backToLevelSelect = false;
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
     }
+
+    public void Dispose() => Directory.Delete(Application.persistentDataPath, true);
 
     /// <summary>The example's "Tutorial 1", started and with its tutorial panel closed.</summary>
     protected static LevelController Tutorial()
