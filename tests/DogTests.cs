@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class DogTests : Fresh
@@ -67,9 +66,7 @@ public class DogTests : Fresh
     [Fact]
     public void BarkIsIgnoredWhilePaused()
     {
-        SceneManager.LoadScene("Tutorial 1");
-        LevelController level = Scenes.BuildTutorial();
-        Engine.RunFrames(2);
+        LevelController level = PausedTutorial();
         level.SetBarkingTrue();
         Assert.False(Find<Dog>("Dog").barkQeued);
     }

@@ -21,12 +21,19 @@ public abstract class Fresh : IDisposable
 
     public void Dispose() => Directory.Delete(Application.persistentDataPath, true);
 
-    /// <summary>The example's "Tutorial 1", started and with its tutorial panel closed.</summary>
-    protected static LevelController Tutorial()
+    /// <summary>The example's "Tutorial 1", started, so paused with its tutorial panel open.</summary>
+    protected static LevelController PausedTutorial()
     {
         SceneManager.LoadScene("Tutorial 1");
         LevelController level = Scenes.BuildTutorial();
-        Engine.RunFrames(1);
+        Engine.RunFrames(2);
+        return level;
+    }
+
+    /// <summary>The example's "Tutorial 1", started and with its tutorial panel closed.</summary>
+    protected static LevelController Tutorial()
+    {
+        LevelController level = PausedTutorial();
         level.EndTutorial();
         Engine.RunFrames(1);
         return level;

@@ -95,9 +95,7 @@ public class LevelTests : Fresh
     [Fact]
     public void TutorialStartsPausedAndEndTutorialResumesIt()
     {
-        SceneManager.LoadScene("Tutorial 1");
-        LevelController level = Scenes.BuildTutorial();
-        Engine.RunFrames(2);
+        LevelController level = PausedTutorial();
         Assert.Equal(0, Time.timeScale);
         Assert.False(GameObject.Find("UI").transform.Find("Canvas").gameObject.activeSelf);
         level.EndTutorial();
