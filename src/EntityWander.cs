@@ -72,7 +72,7 @@ public class EntityWander : MonoBehaviour
             rotating = false;
             Vector3 newdirection = new Vector3 (0, 0, 180);
             gameObject.transform.Rotate(newdirection);
-            gameObject.transform.rotation = targetRotation;
+            targetRotation = gameObject.transform.rotation;
         }
     }
 

@@ -32,9 +32,9 @@ public class Joystick : MonoBehaviour
     }
     private void FixedUpdate()
     {
+        touchStart = false;
         if (Input.touchCount > 0)
         {
-            touchStart = true;
             touchscreen = true;
             int num_taps = Input.touchCount;
             for (int i = 0; i < num_taps; i++)
@@ -44,12 +44,14 @@ public class Joystick : MonoBehaviour
                 // x < 1280. With several such touches, the last one in index order wins.
                 if (tap.position.x < Screen.width / 1.5)
                 {
+                    touchStart = true;
                     leftTouch = Input.GetTouch(i);
                     Debug.Log(leftTouch.position);
                 }
             }
         }
-        else
+        // No touch, or touches on the right-hand area only, lets go of the stick.
+        if (!touchStart)
         {
             transform.position = center;
             DogController(new Vector2(0, 0));

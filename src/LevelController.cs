@@ -32,6 +32,7 @@ public class LevelController : MonoBehaviour
     [TooltipAttribute("SELECT THIS FOR TUTORIAL LEVELS")]
     public bool START_PAUSED;
     private bool END_TUTORIAL;
+    private bool victoryStarted;
 
     public UnityEvent Victory;
 
@@ -94,8 +95,8 @@ public class LevelController : MonoBehaviour
             END_TUTORIAL = false;
         }
         timer = GameTimer.count;
-        // Starts a new check every frame, so many checks overlap, and Victory or Failure can fire
-        // again on later frames.
+        // Starts a new check every frame, so many checks overlap; Failure can fire again on later
+        // frames, Victory only once.
         StartCoroutine("VictoryCheck");
         displayRemaining();
     }
@@ -111,10 +112,11 @@ public class LevelController : MonoBehaviour
                 SwapCam();
             Failure.Invoke();
         }
-        else if (victory_blockers < 1)
+        else if (victory_blockers < 1 && !victoryStarted)
         {
-            // The extra delay lets the last sheep settle before the HUD hides; once
-            // victory_blockers is below 1, each pending check invokes Victory again.
+            // The extra delay lets the last sheep settle before the HUD hides; victoryStarted keeps
+            // the later checks from invoking Victory again.
+            victoryStarted = true;
             yield return new WaitForSeconds(1.5f);
             GameObject.Find("UI").transform.Find("Canvas").gameObject.SetActive(false);
             GameObject.Find("UI").transform.Find("Pauseprefab").Find("Canvas").Find("PauseButton").gameObject.SetActive(false);

@@ -56,12 +56,9 @@ public class ScoreScript : MonoBehaviour {
 
     private IEnumerator ScoreFade()
     {
-        // A score of 0 or less becomes 1, so the loop runs at least once.
-        if (score < 1) { score = 1; }
-
-        // Runs one tick per point of the largest line, so each line reaches its value; ticks that
-        // add 5 overshoot, and the clamps below stop that.
-        for (int i = 0; i < Mathf.Max(score, sheep, -time); i++)
+        // Runs one tick per point of the largest line, and at least once, so each line reaches
+        // its value; ticks that add 5 overshoot, and the clamps below stop that.
+        for (int i = 0; i < Mathf.Max(score, sheep, -time, 1); i++)
         {
             yield return new WaitUntil(() => tickComplete == true);
             StartCoroutine("ScoreTick");

@@ -340,7 +340,7 @@ public class Sheep : MonoBehaviour
                 ColorSwap("green");
                 break;
             default:
-                Debug.LogError("Unknown Color! " + string_color);
+                Debug.LogError("Unknown Color! " + setColor);
                 break;
 
         }

@@ -118,7 +118,7 @@ public class Win_Condition : MonoBehaviour
             // once the zone is closed, if they are still active.
             if (sheep.string_color != m_string_color || (is_closed && sheep.isActive))
             {
-                StartCoroutine("sendAwaySheep");
+                StartCoroutine(sendAwaySheep(sheep));
             }
 
             if (sheep.string_color == m_string_color && is_closed == false && sheep.isActive)
@@ -144,11 +144,15 @@ public class Win_Condition : MonoBehaviour
         }
     }
 
-    IEnumerator sendAwaySheep()
+    IEnumerator sendAwaySheep(Sheep sheep)
     {
         sheep.StartCoroutine("Jump");
         yield return new WaitForSeconds(0.1f);
-        sheep.RunToPosition(transform.position);
+        // The sheep may have been destroyed during the wait.
+        if (sheep != null)
+        {
+            sheep.RunToPosition(transform.position);
+        }
     }
 
     void GateLerp()

@@ -15,6 +15,11 @@ public class DogTests : Fresh
         Engine.RunFrames(2);
         Assert.Equal(4f, dog.velocity.x, 3);
         Assert.Equal(180f, dog.transform.eulerAngles.z, 3);
+        Input.SetTouches(At(8, 0));
+        Engine.RunFrames(2);
+        Assert.Equal(Vector2.zero, dog.velocity);
+        Input.SetTouches(At(-4, -2));
+        Engine.RunFrames(2);
         Input.SetTouches();
         Engine.RunFrames(2);
         Assert.Equal(Vector2.zero, dog.velocity);

@@ -16,13 +16,12 @@ public class LevelTests : Fresh
         Sheep yellow = Find<Sheep>("Yellow Sheep");
 
         Enter(pen, white);
-        Engine.RunFrames(6);
         Assert.Equal(2, pen.required_sheep);
+        Enter(pen, yellow);
+        Engine.RunFrames(6);
         Assert.True(white.transform.localScale.x > 1.05f);
         Assert.True(white.GetComponent<Rigidbody2D>().velocity.magnitude > 5);
-
-        Enter(pen, yellow);
-        Engine.RunFrames(1);
+        Assert.True(yellow.GetComponent<Rigidbody2D>().velocity.magnitude < 5);
         Assert.False(yellow.isActive);
         Assert.True(pen.goodParticle.isPlaying);
         Assert.Equal("1", pen.displayText.text);
@@ -64,7 +63,10 @@ public class LevelTests : Fresh
         Enter(white, Find<Puddle>("Yellow Puddle"));
         Enter(pen, white);
         Enter(pen, Find<Sheep>("Yellow Sheep"));
+        int wins = 0;
+        level.Victory.AddListener(() => wins++);
         Engine.RunFrames(600);
+        Assert.Equal(1, wins);
         Assert.False(GameObject.Find("UI").transform.Find("Canvas").gameObject.activeSelf);
         Assert.Null(GameObject.Find("PauseButton"));
         Assert.Equal(0, Time.timeScale);
