@@ -8,7 +8,7 @@ public class CameraFollowObject : MonoBehaviour {
 
 	private void FixedUpdate()
     {
-        Vector2 position = (Vector2)tracker.transform.position;
+        Vector2 position = tracker.transform.position;
         transform.position = new Vector3(position.x, position.y,
         transform.position.z);
     }

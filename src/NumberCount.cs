@@ -12,7 +12,7 @@ public class NumberCount : MonoBehaviour
     void Start()
     {
         // Replaces any Text set in the inspector with this object's Text.
-        textbox = GetComponent<Text>() as Text;
+        textbox = GetComponent<Text>();
     } 
 
     void Update()

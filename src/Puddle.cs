@@ -20,7 +20,7 @@ public class Puddle : MonoBehaviour
     void Start()
     {
         // Needs a SpriteRenderer on this object.
-        spriteRenderer = GetComponent<SpriteRenderer>() as SpriteRenderer;
+        spriteRenderer = GetComponent<SpriteRenderer>();
         switch (set_color)
         {
             // The "default" value shows the pink sprite.
