@@ -68,8 +68,7 @@ public class Joystick : MonoBehaviour
         {
             if (touchscreen)
             {
-               Touch touch = leftTouch;
-                mousePos = Camera.main.ScreenToWorldPoint(touch.position);
+                mousePos = Camera.main.ScreenToWorldPoint(leftTouch.position);
             }
             else
             {

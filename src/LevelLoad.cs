@@ -28,9 +28,7 @@ public static class SaveSystem
         {
             try
             {
-                SaveData data = JsonUtility.FromJson<SaveData>(System.IO.File.ReadAllText(path));
-
-                return data;
+                return JsonUtility.FromJson<SaveData>(System.IO.File.ReadAllText(path));
             }
             catch (System.ArgumentException)
             {

@@ -81,8 +81,7 @@ public class Sheep : MonoBehaviour
     void Update()
     {
         // Per-frame decay. With 0.9999 and a 0.016 s frame, about 98.4% of the speed is kept.
-        float dist = 1- decelleration * Time.deltaTime;
-        this.GetComponent<Rigidbody2D>().velocity *= dist;
+        this.GetComponent<Rigidbody2D>().velocity *= 1- decelleration * Time.deltaTime;
         // Fleeing is re-applied every frame of the 0.2 s bark, not once.
         if (dog != null && isActive && dog.barking ) {
             RunFromBark();
