@@ -7,11 +7,11 @@ public class Bumper : MonoBehaviour
 {
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        GameObject tmp = collision.gameObject;
-        if (tmp.tag == "Sheep")
+        GameObject other = collision.gameObject;
+        if (other.tag == "Sheep")
         {
             // Gives this object's position as the point to run from.
-            tmp.GetComponent<Sheep>().RunFromPlane(this.transform.position);
+            other.GetComponent<Sheep>().RunFromPlane(this.transform.position);
         }
     }
 }

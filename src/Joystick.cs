@@ -80,9 +80,9 @@ public class Joystick : MonoBehaviour
             {
                 // Inside the radius the offset is scaled by dist / radius, so output grows with
                 // the square of distance. With radius 2, a 1 unit offset sends 0.5.
-                float a = dist / radius; // scale radius differnet
+                float scale = dist / radius; // scale radius differnet
                 transform.position = mousePos;
-                DogController((mousePos - center) * a);
+                DogController((mousePos - center) * scale);
                 isUsingStick = true;
                 
                 return;

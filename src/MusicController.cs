@@ -16,7 +16,7 @@ public class MusicController : MonoBehaviour
     public AudioSource SheepAmbi;
 
     public AudioSource chime;
-    float last_chime_count = 1f;
+    float last_chime_value = 1f;
 
     private float maxMusicVol;
     private float maxEffectsVol;
@@ -27,12 +27,12 @@ public class MusicController : MonoBehaviour
         // this class.
         mixer.GetFloat("MusicVolume", out maxEffectsVol);
         mixer.GetFloat("MusicVolume", out maxMusicVol);
-        GameObject[] tmp = GameObject.FindGameObjectsWithTag("Music");
+        GameObject[] musicObjects = GameObject.FindGameObjectsWithTag("Music");
         // With a second tagged copy present, the first one found is destroyed, leaving one
         // controller.
-        if (tmp.Length > 1)
+        if (musicObjects.Length > 1)
         {
-            Destroy(tmp[0].gameObject);
+            Destroy(musicObjects[0].gameObject);
         }
         // Runs even on the copy that destroyed another, so the newest one survives scene loads.
         DontDestroyOnLoad(this.gameObject);
@@ -159,14 +159,14 @@ public class MusicController : MonoBehaviour
 
         // The chime plays only when the value changed and no chime is playing, so dragging does
         // not stack sounds.
-        if (last_chime_count != sliderValue)
+        if (last_chime_value != sliderValue)
         {
             if (chime.isPlaying == false)
             {
                 // The chime uses the linear slider value, so it previews the new effects level.
                 chime.volume = sliderValue;
                 chime.Play(1);
-                last_chime_count = sliderValue;
+                last_chime_value = sliderValue;
             }
         }
     }
@@ -196,7 +196,7 @@ public class MusicController : MonoBehaviour
     {
         public static IEnumerator FadeIn(AudioSource audioSource, float FadeTime)
         {
-            float startVolume = 0.1f;
+            float volumeStep = 0.1f;
 
             audioSource.volume = 0;
             audioSource.Play();
@@ -205,7 +205,7 @@ public class MusicController : MonoBehaviour
             // full volume.
             while (audioSource.volume < 0.3f)
             {
-                audioSource.volume += startVolume * Time.deltaTime / FadeTime;
+                audioSource.volume += volumeStep * Time.deltaTime / FadeTime;
 
                 yield return null;
             }

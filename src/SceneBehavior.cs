@@ -31,8 +31,8 @@ public class SceneBehavior : MonoBehaviour
     IEnumerator waitThenMenu()
     {
         yield return new WaitForSeconds(5);
-        Menu men = new Menu();
-        men.BacktoMenu();
+        Menu menu = new Menu();
+        menu.BacktoMenu();
     }
     public void ScrollControl(float scroll)
     {

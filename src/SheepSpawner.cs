@@ -53,10 +53,10 @@ public class SheepSpawner : MonoBehaviour
         // The sheep takes the spawner's spin angle at the moment it appears.
         rotation.eulerAngles = transform.eulerAngles;
         direction = (target.position - transform.position).normalized;
-        GameObject tmp = Instantiate(sheepPrefab, transform.position, rotation);
-        tmp.GetComponent<Rigidbody2D>().velocity = direction * sheepSpawnSpeed;
+        GameObject spawned = Instantiate(sheepPrefab, transform.position, rotation);
+        spawned.GetComponent<Rigidbody2D>().velocity = direction * sheepSpawnSpeed;
         // Calls Jump on the new sheep by name; the name must match a coroutine on Sheep.
-        tmp.GetComponent<Sheep>().StartCoroutine("Jump");
+        spawned.GetComponent<Sheep>().StartCoroutine("Jump");
         busy = false;
     }
 }

@@ -55,9 +55,9 @@ public class Timer : MonoBehaviour {
             // Example: at count 0 the alpha is 200, falling to 0 at count 1 and below 0 after
             // that.
             alpha = (alphaTick) * (1 - count);
-            Color tmp = NightScreen.GetComponent<SpriteRenderer>().color;
-            tmp.a = alpha / 255f;
-            NightScreen.GetComponent<SpriteRenderer>().color = tmp;
+            Color nightColor = NightScreen.GetComponent<SpriteRenderer>().color;
+            nightColor.a = alpha / 255f;
+            NightScreen.GetComponent<SpriteRenderer>().color = nightColor;
         }
 
         if (soundTrigger)
