@@ -184,7 +184,7 @@ public class LevelController : MonoBehaviour
         if (displaySheepCount < victory_blockers)
         {
             displaySheepCount++;
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < displaySheep.Length; i++)
             {
                 if (displaySheep[i] == false)
                 {
