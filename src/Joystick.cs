@@ -55,7 +55,6 @@ public class Joystick : MonoBehaviour
         {
             transform.position = center;
             DogController(new Vector2(0, 0));
-            touchStart = false;
             isUsingStick = false;
             touchscreen = false;
         }
